@@ -802,7 +802,7 @@ namespace SDRSharp.FreqMgr {
         /// Reloads the group list but keeps the current choice by name. If that group is gone, the
         /// list falls back to the None entry.
         /// </summary>
-        private void GroupsUpdated(object sender, FreqMgrCollapsiblePanel.GroupsUpdatedEventArgs e) {
+        private void GroupsUpdated(object sender, GroupsUpdatedEventArgs e) {
             var selGrp = Common.NoneText;
             var selItem = (DataRowView)groupList.SelectedItem;
             if (selItem != null) selGrp = selItem.Row["Name"].ToString();

@@ -6,8 +6,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using SDRSharp.Common;
-using SDRSharp.FreqMgr.DBDataSetTableAdapters;
-using SDRSharp.FreqMgr.Properties;
 
 namespace SDRSharp.FreqMgr
 {
@@ -43,6 +41,20 @@ namespace SDRSharp.FreqMgr
             }
             base.WndProc(ref m);
         }
+    }
+
+    /// <summary>
+    /// The grid Browse shows its stations in.
+    /// </summary>
+    internal sealed class FreqMgrDataGridView : DataGridView
+    {
+    }
+
+    /// <summary>
+    /// One entry of the list SettingsPersisterLogger keeps.
+    /// </summary>
+    public class LogSettings
+    {
     }
 
     public class SettingsPersisterLogger
