@@ -633,9 +633,9 @@ namespace SDRSharp.FreqMgr {
                     clearFilterButton.Enabled = false;
                     filterFlagsList.Enabled = false;
                     lock (dgv) {
-                        // Matches a substring of the comma-joined group names. Choosing "Air"
-                        // therefore also shows stations that are only in "Airband".
-                        _ds.Tables[0].DefaultView.RowFilter = string.Format("Groups LIKE '*{0}*'", EscapeFilterValue(groupList.Text));
+                        // Matches one of the comma-joined group names whole, so choosing "Air"
+                        // does not show stations that are only in "Airband".
+                        _ds.Tables[0].DefaultView.RowFilter = string.Format("',' + Groups + ',' LIKE '*,{0},*'", EscapeFilterValue(groupList.Text));
                         if (dgv.Rows.Count > 0) {
                             dgv.Rows[0].Selected = true;
                             dgv.FirstDisplayedScrollingRowIndex = 0;
@@ -1428,11 +1428,11 @@ namespace SDRSharp.FreqMgr {
                     // Other text matches anywhere in Description or Notes.
                     _ds.Tables[0].DefaultView.RowFilter = string.Format("Description LIKE '*{0}*' OR Notes LIKE '*{0}*'", EscapeFilterValue(filterText.Text));
                 }
-                // On an empty result this throws after the filter has been applied. The catch
-                // keeps the filter but skips updating the window text.
+                SetWindowText();
+                // On an empty result this throws after the filter and the window text have been
+                // applied; the catch keeps both.
                 dgv.Rows[0].Selected = true;
                 dgv.FirstDisplayedScrollingRowIndex = 0;
-                SetWindowText();
             } catch (Exception) {
                 // Suppress filter error
             }

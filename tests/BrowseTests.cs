@@ -65,6 +65,8 @@ namespace FreqMgr.Tests
             filter.Text = "tower";
             Assert.Equal(new[] { "Tower", "Ground" }, Shown(browse));
             Assert.False(Find<ComboBox>(browse, "groupList").Enabled);
+            filter.Text = "nothing like it";
+            Assert.Equal("Browse 0 Frequencies", browse.Text);
 
             Click(browse, "clearFilterButton");
             Assert.Equal(3, Shown(browse).Length);
@@ -72,12 +74,14 @@ namespace FreqMgr.Tests
         }
 
         [Fact]
-        public void GroupFilterShowsTheGroupsStationsUntilCleared()
+        public void GroupFilterShowsTheStationsInThatWholeGroupUntilCleared()
         {
             Start();
             var tower = AddStation(145500000, "Tower");
-            AddStation(146000000, "Ground");
+            var ground = AddStation(146000000, "Ground");
+            AddStation(147000000, "Approach");
             AddGroup("Air", tower);
+            AddGroup("Airband", ground);
             var browse = OpenBrowse();
             var groups = Find<ComboBox>(browse, "groupList");
 
@@ -86,7 +90,7 @@ namespace FreqMgr.Tests
             Assert.False(Find<TextBox>(browse, "filterText").Enabled);
 
             Click(browse, "clearGroupButton");
-            Assert.Equal(2, Shown(browse).Length);
+            Assert.Equal(3, Shown(browse).Length);
         }
 
         [Fact]
