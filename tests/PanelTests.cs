@@ -134,13 +134,17 @@ namespace FreqMgr.Tests
         }
 
         [Fact]
-        public void ClosingTheHostClosesBrowse()
+        public void ClosingTheHostClosesBrowseAndStopsTheScan()
         {
             Start();
+            AddStation(145500000, "Tower");
             OpenBrowse();
+            Click(Panel, "scanButton");
+            var panel = Panel;
             Host.Close();
             Pump();
             Assert.Empty(Application.OpenForms.OfType<Browse>());
+            Assert.False(panel.IsScanning);
         }
     }
 }
