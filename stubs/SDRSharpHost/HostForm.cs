@@ -57,7 +57,11 @@ namespace SDRSharpHost
             bar.Controls.Add(_signalsBox);
             bar.Controls.Add(_radioLine);
             _modeList.Items.AddRange(Enum.GetNames(typeof(DetectorType)));
-            _tuneButton.Click += (s, e) => Frequency = long.Parse(_frequencyBox.Text, NumberStyles.AllowThousands);
+            _tuneButton.Click += (s, e) =>
+            {
+                long frequency;
+                if (long.TryParse(_frequencyBox.Text, NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out frequency)) Frequency = frequency;
+            };
             AcceptButton = _tuneButton;
             _modeList.SelectedIndexChanged += (s, e) => DetectorType = (DetectorType)Enum.Parse(typeof(DetectorType), _modeList.Text);
             _signalsBox.TextChanged += (s, e) => ReadSignals();
