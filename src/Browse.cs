@@ -384,10 +384,11 @@ namespace SDRSharp.FreqMgr {
         }
 
         private void SendToRadioButtonClick(object sender, EventArgs e) {
-            // Exactly one selected row is required. DgvDoubleClick then works from CurrentRow, not
-            // from the selection.
+            // Exactly one selected row is required. DgvDoubleClick works from CurrentRow, so the
+            // highlighted row is made current first.
             if (dgv.SelectedRows.Count <= 0 || dgv.SelectedRows.Count > 1) return;
 
+            dgv.CurrentCell = dgv.SelectedRows[0].Cells["Frequency"];
             DgvDoubleClick(new object(), new EventArgs());
         }
 
@@ -676,6 +677,7 @@ namespace SDRSharp.FreqMgr {
                 menuGroupAdd.Enabled = false;
                 menuGroupRemove.Enabled = false;
             } else {
+                menuEdit.Enabled = true;
                 menuDelete.Enabled = true;
                 deleteButton.Enabled = true;
                 menuFlagged.Enabled = true;

@@ -100,6 +100,23 @@ namespace FreqMgr.Tests
         }
 
         [Fact]
+        public void SendToRadioSendsTheStationLiveTrackHighlighted()
+        {
+            Start();
+            AddStation(145500000, "Tower");
+            var weather = AddStation(162550000, "Weather");
+            Sql("update Data set Mode = 'AM' where Id = @p0", weather);
+            var browse = OpenBrowseWithLiveTrack();
+            var grid = Grid(browse);
+
+            Tune(162550000);
+            WaitFor(() => grid.SelectedRows.Count == 1 && (string)grid.SelectedRows[0].Cells["Description"].Value == "Weather");
+            Click(browse, "sendToRadioButton");
+
+            Assert.Equal(new object[] { 162550000L, DetectorType.AM }, new object[] { Host.Frequency, Host.DetectorType });
+        }
+
+        [Fact]
         public void LiveTrackSelectsTheTunedStationOrNothing()
         {
             Start();

@@ -209,6 +209,29 @@ namespace FreqMgr.Tests
         }
 
         [Fact]
+        public void BrowseMenuEditIsOffWhileScanningWithLiveTrackAndOnAgainAfter()
+        {
+            StartScanner("");
+            AddStation(145500000, "Tower");
+            var browse = OpenBrowse();
+            Find<CheckBox>(browse, "liveTrack").Checked = true;
+            var edits = 0;
+            Answer(edit =>
+            {
+                edits++;
+                Click(edit, "cancelButton");
+            });
+
+            Click(Panel, "scanButton");
+            WaitFor(() => Grid(browse).SelectedRows.Count == 1);
+            ChooseFromMenu(browse, "&Edit");
+            Assert.Equal(0, edits);
+            Click(Panel, "scanButton");
+            ChooseFromMenu(browse, "&Edit");
+            Assert.Equal(1, edits);
+        }
+
+        [Fact]
         public void DecisionsWindowSeparatesStationsClearsCopiesAndCloses()
         {
             StartScanner("");

@@ -156,8 +156,8 @@ namespace FreqMgr.Tests
         }
 
         /// <summary>
-        /// Right-clicks the first selected row and, while its context menu is up, chooses an item.
-        /// Mono's menu loop ignores timers and keys sent from code, so the choice is posted to run
+        /// Right-clicks the first selected row and, while its context menu is up, chooses an item
+        /// if it is enabled, as a user can. Mono's menu loop ignores timers and keys sent from code, so the choice is posted to run
         /// in that loop, and the menu is closed as Escape closes it in Mono's menu tracker.
         /// </summary>
         internal static void ChooseFromMenu(Browse browse, params string[] path)
@@ -175,7 +175,7 @@ namespace FreqMgr.Tests
                     item = items.MenuItems.Cast<MenuItem>().Single(m => m.Text == text);
                     items = item;
                 }
-                item.PerformClick();
+                if (item.Enabled) item.PerformClick();
             }));
             var row = grid.SelectedRows[0].Index;
             var click = new DataGridViewCellMouseEventArgs(3, row, 5, 5, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
