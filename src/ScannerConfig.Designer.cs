@@ -151,7 +151,7 @@ namespace SDRSharp.FreqMgr
             this.watchdogEnable.TabIndex = 27;
             this.watchdogEnable.Text = "Enable watchdog timer";
             this.watchdogEnable.UseVisualStyleBackColor = true;
-            this.watchdogEnable.CheckStateChanged += new System.EventHandler(this.WatchdogEnableCheckedChanged);
+            this.watchdogEnable.CheckedChanged += new System.EventHandler(this.WatchdogEnableCheckedChanged);
             // 
             // showScannerDecisions
             // 
@@ -224,7 +224,7 @@ namespace SDRSharp.FreqMgr
             this.trackPct.Name = "trackPct";
             this.trackPct.Size = new System.Drawing.Size(40, 12);
             this.trackPct.TabIndex = 38;
-            this.trackPct.Text = "0%";
+            this.trackPct.Text = "1%";
             this.trackPct.TextAlign = System.Drawing.ContentAlignment.TopCenter;
             // 
             // label10
@@ -336,7 +336,7 @@ namespace SDRSharp.FreqMgr
             this.scanCurrentRadioSettleMs.Name = "scanCurrentRadioSettleMs";
             this.scanCurrentRadioSettleMs.Size = new System.Drawing.Size(31, 12);
             this.scanCurrentRadioSettleMs.TabIndex = 27;
-            this.scanCurrentRadioSettleMs.Text = "0";
+            this.scanCurrentRadioSettleMs.Text = "1";
             this.scanCurrentRadioSettleMs.TextAlign = System.Drawing.ContentAlignment.TopCenter;
             // 
             // label7

@@ -15,9 +15,9 @@ namespace FreqMgr.Tests
         /// Starts with these scanner settings saved, as a user who saved them before.
         /// </summary>
         private void StartScanner(string signals, bool mute = false, bool watchdog = false, bool lockOut = false, bool snap = false,
-                                  bool updateDate = false, bool stepSize = false, int percent = 100)
+                                  bool updateDate = false, bool stepSize = false, int percent = 100, int settleMs = 10)
         {
-            Utils.SaveSetting("freqMgrScanRadioSettleMs", 10);
+            Utils.SaveSetting("freqMgrScanRadioSettleMs", settleMs);
             Utils.SaveSetting("freqMgrScanAddDelayMs", 0);
             Utils.SaveSetting("freqMgrScanWatchdogSkipSeconds", 1);
             Utils.SaveSetting("freqMgrScanMuteAudio", mute);
@@ -229,6 +229,21 @@ namespace FreqMgr.Tests
             Click(Panel, "scanButton");
             ChooseFromMenu(browse, "&Edit");
             Assert.Equal(1, edits);
+        }
+
+        [Fact]
+        public void ScannerConfigOpensWithTheWatchdogOptionsOnAndTheBarsValuesShown()
+        {
+            StartScanner("", watchdog: true, percent: 1, settleMs: 1);
+            var shown = false;
+            Answer(config =>
+            {
+                shown = Find<NumericUpDown>(config, "watchdogSkipSeconds").Enabled && Find<CheckBox>(config, "lockFreqOnWatchdogElapsed").Enabled
+                        && Find<Label>(config, "scanCurrentRadioSettleMs").Text == "1" && Find<Label>(config, "trackPct").Text == "1%";
+                config.Close();
+            });
+            Click(Panel, "configButton");
+            Assert.True(shown);
         }
 
         [Fact]
