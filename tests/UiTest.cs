@@ -157,8 +157,9 @@ namespace FreqMgr.Tests
 
         /// <summary>
         /// Right-clicks the first selected row and, while its context menu is up, chooses an item
-        /// if it is enabled, as a user can. Mono's menu loop ignores timers and keys sent from code, so the choice is posted to run
-        /// in that loop, and the menu is closed as Escape closes it in Mono's menu tracker.
+        /// if it is enabled, as a user can. Mono's menu loop ignores timers and keys sent from
+        /// code, so the choice is posted to run in that loop, and the menu is closed as Escape
+        /// closes it in Mono's menu tracker.
         /// </summary>
         internal static void ChooseFromMenu(Browse browse, params string[] path)
         {
