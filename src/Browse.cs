@@ -1259,6 +1259,11 @@ namespace SDRSharp.FreqMgr {
         /// selected row is not already in view.
         /// </summary>
         private void PositionGridByFreq(object sender, DoWorkEventArgs e){
+            // The grid belongs to the UI thread, so the worker hands this work to it and waits.
+            if (dgv.InvokeRequired) {
+                dgv.Invoke(new DoWorkEventHandler(PositionGridByFreq), sender, e);
+                return;
+            }
             var targetFreq = (long)e.Argument;
             try {
                 lock (dgv) {
@@ -1315,6 +1320,11 @@ namespace SDRSharp.FreqMgr {
         }
 
         private void PositionGridByFreqAndDesc(object sender, DoWorkEventArgs e) {
+            // The grid belongs to the UI thread, so the worker hands this work to it and waits.
+            if (dgv.InvokeRequired) {
+                dgv.Invoke(new DoWorkEventHandler(PositionGridByFreqAndDesc), sender, e);
+                return;
+            }
             var parms = (object[])e.Argument;
             var targetFreq = (long)parms[0];
             var desc = (string)parms[1];

@@ -39,6 +39,8 @@ namespace FreqMgr.Tests
             DbFile = Path.GetDirectoryName(dbFile) + "\\" + Path.GetFileName(dbFile);
             File.Delete(DbFile);
             Utils.SaveSetting("freqMgrAlternateDb", dbFile);
+            // As under a debugger: a window touched off its own thread throws.
+            Control.CheckForIllegalCrossThreadCalls = true;
         }
 
         protected UiTest()
