@@ -296,6 +296,10 @@ namespace SDRSharp.FreqMgr {
             Utils.SaveSetting("freqMgrBrowseColumnsConfig", colInfoString);
 
             Common.SaveWindowSettings(WindowConfigKey, Size, Location);
+
+            // The panel outlives this window, so its events must not keep the closed window.
+            _freqmgr.ScannerStateChanged -= FreqMgrScannerStateChanged;
+            _freqmgr.GroupsUpdated -= GroupsUpdated;
         }
 
         /// <summary>

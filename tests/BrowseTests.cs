@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using SDRSharp.FreqMgr;
 using Xunit;
@@ -42,6 +44,9 @@ namespace FreqMgr.Tests
             Grid(browse).Columns["Description"].Width = 123;
             browse.Close();
             Pump();
+            // The panel's events keep no handler of the closed window.
+            Assert.All(typeof(FreqMgrCollapsiblePanel).GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)),
+                       f => Assert.Null(f.GetValue(Panel)));
 
             browse = OpenBrowse();
             Assert.Equal(new Size(700, 400), browse.Size);
