@@ -88,7 +88,8 @@ namespace SDRSharp.FreqMgr
 
         private void LbKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyCode != Keys.C || e.Modifiers != Keys.Control)
+            // With no line selected there is nothing to copy, and the clipboard refuses empty text.
+            if (e.KeyCode != Keys.C || e.Modifiers != Keys.Control || lb.SelectedItems.Count == 0)
             {
                 return;
             }
