@@ -136,9 +136,8 @@ namespace SDRSharp.FreqMgr
             catch (Exception)
             {
             }
-            // If the query fails, ds stays null or holds no table, so this line throws instead of
-            // returning an empty view.
-            return ds.Tables[0].DefaultView;
+            // If the query fails, ds stays null or holds no table, and an empty list is returned.
+            return ds != null && ds.Tables.Count > 0 ? ds.Tables[0].DefaultView : new DataView(new DataTable { Columns = { "Id", "Name" } });
         }
 
         internal static double RoundDownFreq(double number)
