@@ -378,6 +378,10 @@ namespace SDRSharp.FreqMgr {
                     if (Convert.ToBoolean(dgv.Rows[e.RowIndex].Cells["Flagged"].Value)) {
                         dgv.Rows[e.RowIndex].DefaultCellStyle = FlaggedFreqFormat;
                     }
+                    // A row that is neither goes back to the grid's own colours.
+                    if (!Convert.ToBoolean(dgv.Rows[e.RowIndex].Cells["Locked"].Value) && !Convert.ToBoolean(dgv.Rows[e.RowIndex].Cells["Flagged"].Value)) {
+                        dgv.Rows[e.RowIndex].DefaultCellStyle = null;
+                    }
                 } catch (Exception) {
                     // Do nothing
                 }

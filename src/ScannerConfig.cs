@@ -136,17 +136,17 @@ namespace SDRSharp.FreqMgr
             // The selected tab takes its page colour, and the others take the scrollbar colour.
             if (e.Index == scanConfigTabControl.SelectedIndex)
             {
-                e.Graphics.FillRectangle(new SolidBrush(tp.BackColor), e.Bounds);
+                using (var brush = new SolidBrush(tp.BackColor)) e.Graphics.FillRectangle(brush, e.Bounds);
             }
             else
             {
                 var r = scanConfigTabControl.GetTabRect(e.Index);
-                e.Graphics.FillRectangle(new SolidBrush(SystemColors.ScrollBar), r);
+                e.Graphics.FillRectangle(SystemBrushes.ScrollBar, r);
             }
 
             var r1 = e.Bounds;
             // Text is raised 2 pixels on the selected tab and lowered 1 on the others.
-            var offsety = (e.State == DrawItemState.Selected) ? -2 : 1;
+            var offsety = ((e.State & DrawItemState.Selected) == DrawItemState.Selected) ? -2 : 1;
             r1.Offset(1, offsety);
 
             TextRenderer.DrawText(e.Graphics, tp.Text, Font, r1, tp.ForeColor);

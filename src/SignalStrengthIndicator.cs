@@ -150,21 +150,21 @@ namespace SDRSharp.FreqMgr
                 using (var f1 = new Font(Font.Name, 8f, FontStyle.Regular, GraphicsUnit.Point))
                 {
                     // Turns the width back into dB: a width of 90 reads as -40.
-                    e.Graphics.DrawString((-(130 - _barWidth)).ToString(CultureInfo.InvariantCulture), f1, new SolidBrush(SystemColors.ControlText), new PointF(138, 2));
+                    e.Graphics.DrawString((-(130 - _barWidth)).ToString(CultureInfo.InvariantCulture), f1, SystemBrushes.ControlText, new PointF(138, 2));
                 }
                 //paint the message - if certain options are enabled
                 if (NotBusyTimerEnabled)
                 {
                     using (var f2 = new Font(Font.Name, 8f, FontStyle.Regular, GraphicsUnit.Pixel))
                     {
-                        e.Graphics.DrawString("T", f2, new SolidBrush(SystemColors.ControlText), new PointF(170, 5));
+                        e.Graphics.DrawString("T", f2, SystemBrushes.ControlText, new PointF(170, 5));
                     }
                 }
                 if (WatchdogEnabled)
                 {
                     using (var f3 = new Font(Font.Name, 8f, FontStyle.Regular, GraphicsUnit.Pixel))
                     {
-                        e.Graphics.DrawString("W", f3, new SolidBrush(SystemColors.ControlText), new PointF(180, 5));
+                        e.Graphics.DrawString("W", f3, SystemBrushes.ControlText, new PointF(180, 5));
                     }
                 }
             }
