@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using System.Globalization;
 
 namespace SDRSharp.FreqMgr
 {
@@ -54,7 +53,7 @@ namespace SDRSharp.FreqMgr
                     lb.Items.Add(@"---------------------------------------------------------");
                 }
 
-                lb.Items.Add(_args.Freq.ToString("N0") + "\t" + _args.Decision);
+                lb.Items.Add(_args.Freq.ToString(Common.NumericFormat) + "\t" + _args.Decision);
 
                 // Keeps only the 100 newest lines, separators included, and drops the oldest
                 // first.
@@ -98,8 +97,8 @@ namespace SDRSharp.FreqMgr
                 .Aggregate("", (current, o) => current + (o + "\n"));
 
             // The clipboard write is posted to run after this key event returns.
-            BeginInvoke(new System.Action(() =>
-            Clipboard.SetText(str.ToString(CultureInfo.InvariantCulture))));
+            BeginInvoke(new Action(() =>
+            Clipboard.SetText(str)));
         }
     }
 }
