@@ -150,7 +150,7 @@ namespace SDRSharp.FreqMgr
                 using (var f1 = new Font(Font.Name, 8f, FontStyle.Regular, GraphicsUnit.Point))
                 {
                     // Turns the width back into dB: a width of 90 reads as -40.
-                    e.Graphics.DrawString((-(130 - _barWidth)).ToString(CultureInfo.InvariantCulture), f1, SystemBrushes.ControlText, new PointF(138, 2));
+                    e.Graphics.DrawString((-(BarBackGroundWidth - _barWidth)).ToString(CultureInfo.InvariantCulture), f1, SystemBrushes.ControlText, new PointF(138, 2));
                 }
                 //paint the message - if certain options are enabled
                 if (NotBusyTimerEnabled)
