@@ -16,8 +16,6 @@ namespace SDRSharp.FreqMgr {
     internal sealed partial class Browse : Form {
 
         #region private consts and vars
-        private const DataGridViewContentAlignment MiddleRight = DataGridViewContentAlignment.MiddleRight; // Prevent compiler warning
-
         private const string Copyright = "Copyright © Sam Carter 2012-2014";
         private const string LiveTrackConfigKey = "freqMgrBrowseLiveTrack";
         private const string NeitherText = "Neither";
@@ -963,8 +961,7 @@ namespace SDRSharp.FreqMgr {
 
         /// <summary>
         /// Builds the columns by hand in a fixed order: Id 0, Locked 1, Flagged 2, Frequency 3, and
-        /// so on up to Date 20, an unnamed spacer 21 and FreqString 22. SetFreqFlags and
-        /// SetFreqDate index cells by these positions, so inserting a column here shifts them.
+        /// so on up to Date 20, an unnamed spacer 21 and FreqString 22.
         /// </summary>
         private void PrepareDgv() {
             try {
@@ -1484,12 +1481,11 @@ namespace SDRSharp.FreqMgr {
 
         public void SetFreqFlags(long freq, long locked, long flagged) {
             try {
-                // Updates only the first row with this frequency. Cells 1 and 2 are Locked and
-                // Flagged, in the order set by PrepareDgv.
+                // Updates only the first row with this frequency.
                 var row = dgv.Rows.Cast<DataGridViewRow>().First(r => Convert.ToInt64(r.Cells["Frequency"].Value).Equals(freq));
                 var dgvIdx = row.Index;
-                dgv.Rows[dgvIdx].Cells[1].Value = locked;
-                dgv.Rows[dgvIdx].Cells[2].Value = flagged;
+                dgv.Rows[dgvIdx].Cells["Locked"].Value = locked;
+                dgv.Rows[dgvIdx].Cells["Flagged"].Value = flagged;
                 dgv.Invalidate();
             } catch (Exception) {
                 // Catch error trying to update flags for a frequency that doesn't exist in the Grid
@@ -1500,8 +1496,7 @@ namespace SDRSharp.FreqMgr {
             try {
                 var row = dgv.Rows.Cast<DataGridViewRow>().First(r => Convert.ToInt64(r.Cells["Frequency"].Value).Equals(freq));
                 var dgvIdx = row.Index;
-                // Cell 20 is Date, in the order set by PrepareDgv.
-                dgv.Rows[dgvIdx].Cells[20].Value = date;
+                dgv.Rows[dgvIdx].Cells["Date"].Value = date;
                 dgv.Invalidate();
             } catch (Exception) {
                 // Catch error trying to update date for a frequency that doesn't exist in the Grid
