@@ -142,14 +142,14 @@ namespace SDRSharp.FreqMgr
 
         internal static double RoundDownFreq(double number)
         {
-            // The power is 10^0 = 1, so this is a plain floor to whole units: 145.7 becomes 145.
-            return Math.Floor(number * Math.Pow(10, 0)) / Math.Pow(10, 0);
+            // A plain floor to whole units: 145.7 becomes 145.
+            return Math.Floor(number);
         }
 
         internal static double RoundUpFreq(double number)
         {
             // Same as above with ceiling: 145.2 becomes 146.
-            return Math.Ceiling(number * Math.Pow(10, 0)) / Math.Pow(10, 0);
+            return Math.Ceiling(number);
         }
 
         /// <summary>
