@@ -974,11 +974,11 @@ namespace SDRSharp.FreqMgr {
                 dgv.DoubleClick += DgvDoubleClick;
                 dgv.CellFormatting += DgvCellFormatting;
 
-                var txtCellStyle = new DataGridViewTextBoxCell();
+                var txtCellTemplate = new DataGridViewTextBoxCell();
 
                 var col = new DataGridViewColumn {
                     Name = "Id",
-                    CellTemplate = txtCellStyle,
+                    CellTemplate = txtCellTemplate,
                     FillWeight = 1,
                     SortMode = DataGridViewColumnSortMode.Automatic
                 };
@@ -989,7 +989,7 @@ namespace SDRSharp.FreqMgr {
 
                 col = new DataGridViewColumn {
                     Name = "Locked",
-                    CellTemplate = txtCellStyle,
+                    CellTemplate = txtCellTemplate,
                     FillWeight = 1,
                     SortMode = DataGridViewColumnSortMode.Automatic
                 };
@@ -999,7 +999,7 @@ namespace SDRSharp.FreqMgr {
 
                 col = new DataGridViewColumn {
                     Name = "Flagged",
-                    CellTemplate = txtCellStyle,
+                    CellTemplate = txtCellTemplate,
                     FillWeight = 1,
                     SortMode = DataGridViewColumnSortMode.Automatic
                 };
@@ -1009,7 +1009,7 @@ namespace SDRSharp.FreqMgr {
 
                 col = new DataGridViewColumn {
                     Name = "Frequency",
-                    CellTemplate = txtCellStyle,
+                    CellTemplate = txtCellTemplate,
                     FillWeight = 1,
                     SortMode = DataGridViewColumnSortMode.Automatic
                 };
@@ -1021,7 +1021,7 @@ namespace SDRSharp.FreqMgr {
 
                 col = new DataGridViewColumn {
                     Name = "Center",
-                    CellTemplate = txtCellStyle,
+                    CellTemplate = txtCellTemplate,
                     FillWeight = 1,
                     SortMode = DataGridViewColumnSortMode.Automatic
                 };
@@ -1034,7 +1034,7 @@ namespace SDRSharp.FreqMgr {
 
                 col = new DataGridViewColumn {
                     Name = "Description",
-                    CellTemplate = txtCellStyle,
+                    CellTemplate = txtCellTemplate,
                     FillWeight = 1,
                     SortMode = DataGridViewColumnSortMode.Automatic
                 };
@@ -1044,7 +1044,7 @@ namespace SDRSharp.FreqMgr {
 
                 col = new DataGridViewColumn {
                     Name = "Mode",
-                    CellTemplate = txtCellStyle,
+                    CellTemplate = txtCellTemplate,
                     FillWeight = 1,
                     SortMode = DataGridViewColumnSortMode.Automatic
                 };
@@ -1053,7 +1053,7 @@ namespace SDRSharp.FreqMgr {
 
                 col = new DataGridViewColumn {
                     Name = "Protocol",
-                    CellTemplate = txtCellStyle,
+                    CellTemplate = txtCellTemplate,
                     FillWeight = 1,
                     SortMode = DataGridViewColumnSortMode.Automatic
                 };
@@ -1062,7 +1062,7 @@ namespace SDRSharp.FreqMgr {
 
                 col = new DataGridViewColumn {
                     Name = "Call Sign",
-                    CellTemplate = txtCellStyle,
+                    CellTemplate = txtCellTemplate,
                     FillWeight = 1,
                     SortMode = DataGridViewColumnSortMode.Automatic
                 };
@@ -1071,7 +1071,7 @@ namespace SDRSharp.FreqMgr {
 
                 col = new DataGridViewColumn {
                     Name = "Service",
-                    CellTemplate = txtCellStyle,
+                    CellTemplate = txtCellTemplate,
                     FillWeight = 1,
                     SortMode = DataGridViewColumnSortMode.Automatic
                 };
@@ -1080,7 +1080,7 @@ namespace SDRSharp.FreqMgr {
 
                 col = new DataGridViewColumn {
                     Name = "Groups",
-                    CellTemplate = txtCellStyle,
+                    CellTemplate = txtCellTemplate,
                     FillWeight = 1,
                     SortMode = DataGridViewColumnSortMode.Automatic
                 };
@@ -1089,7 +1089,7 @@ namespace SDRSharp.FreqMgr {
 
                 col = new DataGridViewColumn {
                     Name = "Shift Enabled",
-                    CellTemplate = txtCellStyle,
+                    CellTemplate = txtCellTemplate,
                     FillWeight = 1,
                     SortMode = DataGridViewColumnSortMode.Automatic
                 };
@@ -1098,7 +1098,7 @@ namespace SDRSharp.FreqMgr {
 
                 col = new DataGridViewColumn {
                     Name = "Shift",
-                    CellTemplate = txtCellStyle,
+                    CellTemplate = txtCellTemplate,
                     FillWeight = 1,
                     SortMode = DataGridViewColumnSortMode.Automatic
                 };
@@ -1110,7 +1110,7 @@ namespace SDRSharp.FreqMgr {
 
                 col = new DataGridViewColumn {
                     Name = "Filter Type",
-                    CellTemplate = txtCellStyle,
+                    CellTemplate = txtCellTemplate,
                     FillWeight = 1,
                     SortMode = DataGridViewColumnSortMode.Automatic
                 };
@@ -1119,7 +1119,7 @@ namespace SDRSharp.FreqMgr {
 
                 col = new DataGridViewColumn {
                     Name = "Filter Bandwidth",
-                    CellTemplate = txtCellStyle,
+                    CellTemplate = txtCellTemplate,
                     FillWeight = 1,
                     SortMode = DataGridViewColumnSortMode.Automatic
                 };
@@ -1131,7 +1131,7 @@ namespace SDRSharp.FreqMgr {
 
                 col = new DataGridViewColumn {
                     Name = "Filter Order",
-                    CellTemplate = txtCellStyle,
+                    CellTemplate = txtCellTemplate,
                     FillWeight = 1,
                     SortMode = DataGridViewColumnSortMode.Automatic
                 };
@@ -1143,7 +1143,7 @@ namespace SDRSharp.FreqMgr {
 
                 col = new DataGridViewColumn {
                     Name = "Squelch Enabled",
-                    CellTemplate = txtCellStyle,
+                    CellTemplate = txtCellTemplate,
                     FillWeight = 1,
                     SortMode = DataGridViewColumnSortMode.Automatic
                 };
@@ -1152,7 +1152,7 @@ namespace SDRSharp.FreqMgr {
 
                 col = new DataGridViewColumn {
                     Name = "Squelch",
-                    CellTemplate = txtCellStyle,
+                    CellTemplate = txtCellTemplate,
                     FillWeight = 1,
                     SortMode = DataGridViewColumnSortMode.Automatic
                 };
@@ -1165,7 +1165,7 @@ namespace SDRSharp.FreqMgr {
 
                 col = new DataGridViewColumn {
                     Name = "CW Shift",
-                    CellTemplate = txtCellStyle,
+                    CellTemplate = txtCellTemplate,
                     FillWeight = 1,
                     SortMode = DataGridViewColumnSortMode.Automatic
                 };
@@ -1178,7 +1178,7 @@ namespace SDRSharp.FreqMgr {
 
                 col = new DataGridViewColumn {
                     Name = "Notes",
-                    CellTemplate = txtCellStyle,
+                    CellTemplate = txtCellTemplate,
                     FillWeight = 1,
                     SortMode = DataGridViewColumnSortMode.Automatic
                 };
@@ -1187,7 +1187,7 @@ namespace SDRSharp.FreqMgr {
 
                 col = new DataGridViewColumn {
                     Name = "Date",
-                    CellTemplate = txtCellStyle,
+                    CellTemplate = txtCellTemplate,
                     FillWeight = 1,
                     SortMode = DataGridViewColumnSortMode.Automatic
                 };
@@ -1197,7 +1197,7 @@ namespace SDRSharp.FreqMgr {
                 dgv.Columns["Date"].DataPropertyName = "Date";
 
                 col = new DataGridViewColumn {
-                    CellTemplate = txtCellStyle,
+                    CellTemplate = txtCellTemplate,
                     FillWeight = 1,
                     SortMode = DataGridViewColumnSortMode.Automatic
                 };
@@ -1206,7 +1206,7 @@ namespace SDRSharp.FreqMgr {
 
                 col = new DataGridViewColumn {
                     Name = "FreqString",
-                    CellTemplate = txtCellStyle,
+                    CellTemplate = txtCellTemplate,
                     FillWeight = 1,
                     SortMode = DataGridViewColumnSortMode.Automatic
                 };
@@ -1214,7 +1214,7 @@ namespace SDRSharp.FreqMgr {
                 dgv.Columns["FreqString"].Visible = false;
                 dgv.Columns["FreqString"].DataPropertyName = "FreqString";
 
-                txtCellStyle.Dispose();
+                txtCellTemplate.Dispose();
                 col.Dispose();
 
                 // Must run after every column exists, because saved settings are applied by column
